@@ -1,0 +1,15 @@
+using System;
+
+namespace BloodTest
+{
+    [Serializable]
+    public struct WINDOWPLACEMENT
+    {
+        public int length;
+        public int flags;
+        public int showCmd;
+        public POINT minPosition;
+        public POINT maxPosition;
+        public RECT normalPosition;
+    }
+}
