@@ -1,0 +1,13 @@
+using System;
+
+namespace BloodTest
+{
+    [Serializable]
+    public struct RECT
+    {
+        public int Left;
+        public int Top;
+        public int Right;
+        public int Bottom;
+    }
+}
