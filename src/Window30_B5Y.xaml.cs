@@ -16,7 +16,7 @@ namespace BloodTest
         /// <summary>
         ///  親(MainWindow)の参照
         /// </summary>
-        public MainWindow MainWindow { get; set; } = new MainWindow();
+        public MainWindow MainWindow { get; set; }
         #endregion
 
         #region ●プロパティ
