@@ -167,6 +167,8 @@ namespace BloodTest
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            // The user is chosen first, so the sort setting below comes from that user's profile.
+            UserDialog( 0 );
             // When this sets IsChecked to true, the Checked handler also fires, writing the same
             // value back and refreshing the grid. Only the menu item is restored here, not
             // checkBox1.
