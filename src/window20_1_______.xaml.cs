@@ -1,5 +1,6 @@
 namespace BloodTest;
 
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -46,10 +47,23 @@ public partial class Window20_1 : Window
 	//-------------------------------------
 	private void TextBlock4_MouseDown(object sender, MouseButtonEventArgs e)
 	{
+		// 指標の選択: the marks the items already use are highlighted.
+		Window10_3 myWin = new() { Owner = this };
+		myWin.select(new List<string>(mainWindow.be.index1));
+		if(myWin.ShowDialog() == true)
+		{
+			textBox4.Content = myWin.data;
+		}
 	}
 	//-------------------------------------
 	private void TextBlock5_MouseDown(object sender, MouseButtonEventArgs e)
 	{
+		Window10_3 myWin = new() { Owner = this };
+		myWin.select(new List<string>(mainWindow.be.index2));
+		if(myWin.ShowDialog() == true)
+		{
+			textBox5.Content = myWin.data;
+		}
 	}
 	//-------------------------------------
 	private void Window_Closing(object sender, CancelEventArgs e)
