@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Printing;
 using System.Windows;
@@ -41,19 +42,27 @@ namespace BloodTest
         /// </summary>
         public static void PrintExec(DocumentViewer viewer, ref string printerName, int portrait, int hPrint)
         {
-            PrintDialog dlg = new PrintDialog();
-            string name = printerName;
-            PrintQueue queue = new LocalPrintServer().GetPrintQueues().FirstOrDefault(q => q.FullName == name);
-            if (queue != null) {
-                dlg.PrintQueue = queue;
-                dlg.PrintTicket = queue.DefaultPrintTicket;
-            }
-            dlg.PrintTicket.PageMediaSize = new PageMediaSize(portrait == 1 ? PageMediaSizeName.JISB5 : PageMediaSizeName.ISOA4);
-            dlg.PrintTicket.PageOrientation = hPrint == 1 ? PageOrientation.Landscape : PageOrientation.Portrait;
+            try {
+                PrintDialog dlg = new PrintDialog();
+                string name = printerName;
+                PrintQueue queue = new LocalPrintServer().GetPrintQueues().FirstOrDefault(q => q.FullName == name);
+                if (queue != null) {
+                    dlg.PrintQueue = queue;
+                    dlg.PrintTicket = queue.DefaultPrintTicket;
+                }
+                dlg.PrintTicket.PageMediaSize = new PageMediaSize(portrait == 1 ? PageMediaSizeName.JISB5 : PageMediaSizeName.ISOA4);
+                dlg.PrintTicket.PageOrientation = hPrint == 1 ? PageOrientation.Landscape : PageOrientation.Portrait;
 
-            if (dlg.ShowDialog() != true) return;
-            dlg.PrintDocument(viewer.Document.DocumentPaginator, "検査記録");
-            printerName = dlg.PrintQueue.FullName;
+                if (dlg.ShowDialog() != true) return;
+                dlg.PrintDocument(viewer.Document.DocumentPaginator, "検査記録");
+                printerName = dlg.PrintQueue.FullName;
+            }
+            catch (Exception ex) {
+                // Printer errors are shown, cut to 1024 characters, instead of ending the program.
+                string s = ex.ToString();
+                if (s.Length > 1024) s = s.Substring(0, 1024);
+                MessageBox.Show(s, "印刷", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
     }
 }
