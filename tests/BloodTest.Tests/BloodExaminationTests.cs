@@ -1,19 +1,11 @@
 using System;
-using System.IO;
 using BloodTest;
 using Xunit;
 
 namespace BloodTest.Tests
 {
-    public class BloodExaminationTests : IDisposable
+    public class BloodExaminationTests : TempFolder
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "BloodTest.Tests." + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void AddDate_KeepsNewestFirst_AndRefusesADateThatIsThere()
         {

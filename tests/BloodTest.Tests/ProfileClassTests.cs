@@ -1,19 +1,10 @@
-using System;
-using System.IO;
 using BloodTest;
 using Xunit;
 
 namespace BloodTest.Tests
 {
-    public class ProfileClassTests : IDisposable
+    public class ProfileClassTests : TempFolder
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "BloodTest.Tests." + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void WrittenSavedAndLoadedAgain_GivesTheSameValues()
         {
