@@ -42,16 +42,15 @@ namespace BloodTest
         public void DataLoad()
         {
             string path = mainWindow.documentPath;
-            if (!File.Exists(Path.Combine(path, BloodExamination.ItemFile))) {
+            bool firstStart = !File.Exists(Path.Combine(path, BloodExamination.ItemFile));
+            if (firstStart) {
                 Window91 WD = new Window91();
                 WD.mainWindow = mainWindow;
                 WD.ShowDialog();
-                mainWindow.be.Load(path);
-                mainWindow.be.Save(path);
             }
-            else {
-                mainWindow.be.Load(path);
-            }
+            mainWindow.be.Load(path);
+            // The empty results are saved at once, so 初回設定 is asked only once.
+            if (firstStart) mainWindow.be.Save(path);
             Display();
         }
 
