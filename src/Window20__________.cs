@@ -181,8 +181,8 @@ namespace BloodTest
                     MessageBox.Show("移動する検査項目をクリックしてください。", "項目移動", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
-                // The top row has nowhere to move up to.
-                if (n == 0)
+                // Row 0 is the age item and stays first, so neither it nor row 1 moves up.
+                if (n <= 1)
                 {
                     MessageBox.Show("移動できません。", "項目移動", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -257,8 +257,8 @@ namespace BloodTest
                 if (lst.Count == 0)
                     return;
 
-                // The last row has nowhere to move down to.
-                if (n + 1 >= lst.Count)
+                // The last row has nowhere to move down to, and the age item stays first.
+                if (n == 0 || n + 1 >= lst.Count)
                 {
                     MessageBox.Show("移動できません。", "項目移動", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -441,6 +441,8 @@ namespace BloodTest
         // 項目を挿入　n = 挿入位置
         private void Ins(int n, string text1, string text2, string text3, string text4, string text5)
         {
+            // Row 0 is the age item, so an item asked for there goes in after it.
+            if (n == 0) n = 1;
             try
             {
                 // The item arrays are shifted by InsertItem, and the loop below shifts every
@@ -465,9 +467,6 @@ namespace BloodTest
                 }
 
 
-                // lst is rebuilt by the next line, so these two assignments do not last past it.
-                lst[n].Data = "";
-                lst[n].EColor = ExamColor1.無し;
                 DataGridUpdate(0);
 
                 listView2.SelectedIndex = n;
