@@ -477,6 +477,11 @@ namespace BloodTest {
                 MessageBox.Show("はじめに検査日 追加をしてください。", "記入", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
+            // Window10_2 starts at item 1, after the age item.
+            if (mainWindow.be.ExamItems.Length < 2) {
+                MessageBox.Show("はじめに検査項目を追加してください。", "記入", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
 
             // 検査結果入力ダイアログ
             Window10_2 win10 = new Window10_2();
