@@ -101,7 +101,8 @@ namespace BloodTest {
 
         private static string DateText(DateTime d)
         {
-            return d.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
+            // The current culture's separator, as window10___ looks the date up.
+            return d.ToString("yyyy/MM/dd");
         }
 
         // The first position whose date is older than date.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BloodTest;
 using Xunit;
 
@@ -43,6 +44,29 @@ namespace BloodTest.Tests
             // Its own date with a new memo stays where it is.
             Assert.Equal(1, be.Update(1, new DateTime(2024, 3, 1), "メモ"));
             Assert.Equal("メモ", be.ExamData[1].Memo);
+        }
+
+        [Fact]
+        public void Dates_AreStoredAsWindow10LooksThemUp_WhereTheSeparatorIsNotASlash()
+        {
+            CultureInfo old = CultureInfo.CurrentCulture;
+            CultureInfo ci = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            ci.DateTimeFormat.DateSeparator = "-";
+            CultureInfo.CurrentCulture = ci;
+            try {
+                BloodExamination be = new BloodExamination();
+                DateTime added = new DateTime(2024, 5, 1);
+                DateTime changed = new DateTime(2024, 6, 2);
+                int n = be.AddDate(added);
+                Assert.Equal(added.ToString("yyyy/MM/dd"), be.ExamData[n].Date);
+
+                n = be.Update(n, changed, "");
+                Assert.Equal("2024-06-02", changed.ToString("yyyy/MM/dd"));
+                Assert.Equal(changed.ToString("yyyy/MM/dd"), be.ExamData[n].Date);
+            }
+            finally {
+                CultureInfo.CurrentCulture = old;
+            }
         }
 
         [Fact]
