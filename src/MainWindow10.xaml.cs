@@ -49,8 +49,12 @@ namespace BloodTest
                 WD.ShowDialog();
             }
             mainWindow.be.Load(path);
-            // The empty results are saved at once, so 初回設定 is asked only once.
-            if (firstStart) mainWindow.be.Save(path);
+            // The empty results and Window91's answers are saved at once, so 初回設定 is asked
+            // only once and its answers are kept.
+            if (firstStart) {
+                mainWindow.be.Save(path);
+                mainWindow.profile.Save(path);
+            }
             Display();
         }
 
