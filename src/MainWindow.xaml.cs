@@ -542,9 +542,8 @@ namespace BloodTest
                     return;
                 }
 
-                // Existing records are discarded here. The item list replacement and the save
-                // happen only when 検査データ2.txt exists.
-                be.ExamData = new List<BloodExamination.検査データ>();
+                // The existing records, the item list and the save are replaced only when
+                // 検査データ2.txt exists and opens.
                 path = System.IO.Path.Combine( targetPath, "検査データ2.txt" );
                 if( System.IO.File.Exists( path ) ) {
                     Microsoft.VisualBasic.FileIO.TextFieldParser parser1;
@@ -559,6 +558,7 @@ namespace BloodTest
                         MessageBox.Show( sMsg, "ハート日誌 検査結果 読取り", MessageBoxButton.OK, MessageBoxImage.Error);
                         return ;
                     }
+                    be.ExamData = new List<BloodExamination.検査データ>();
                     using( parser1 ) {
                         parser1.TextFieldType = Microsoft.VisualBasic.FileIO.FieldType.Delimited;
                         parser1.SetDelimiters(",");
@@ -613,7 +613,7 @@ namespace BloodTest
                                 if( split[(i * 2) + 2].Length >= 2 ) {
                                     ED.color[ i + 1 ] = split[(i * 2) + 2][0] - '0';
                                     ED.data[  i + 1 ] = split[(i * 2) + 2].Substring( 1, split[(i * 2) + 2].Length - 1 );
-                                    ED.sub[   i + 1 ] = split[(i * 2) + 3];
+                                    ED.sub[   i + 1 ] = (i * 2) + 3 < split.Length ? split[(i * 2) + 3] : "";
                                 }
                             }
                             be.ExamData.Add( ED );
