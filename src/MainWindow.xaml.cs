@@ -212,7 +212,7 @@ namespace BloodTest
             string targetPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\血液検査記録";
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.FilterIndex = 1;
-            string filename = DateTime.Now.ToString( "血液検査記録_yy年MM月dd日hh時mm分ss秒" ) + ".Zip";
+            string filename = DateTime.Now.ToString( "血液検査記録_yy年MM月dd日HH時mm分ss秒" ) + ".Zip";
             sfd.FileName = filename;
             sfd.Filter = "テキスト ファイル(.zip)|*.zip|All Files (*.*)|*.*";
             if( sfd.ShowDialog() == true ) {
