@@ -347,6 +347,8 @@ namespace BloodTest {
                 // メモ取得
                 string wst = win10.memo.Text;
                 wst = wst.Replace('\"', '\'');
+                // Pending edits are saved under the current DDSel before Update moves the entry.
+                SaveData(DDSel);
                 // Update may move the entry, so the index it returns is used rather than DDSel. A
                 // negative value means nothing was changed.
                 int index = mainWindow.be.Update(DDSel, win10.dd, wst);
