@@ -27,7 +27,7 @@ namespace BloodTest
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             string key = textBox.Text.Trim();
-            if(key.Length<0) { return; }
+            if(key.Length==0) { return; }
 
             mList.Clear();
 
@@ -56,8 +56,8 @@ namespace BloodTest
         private void listBox_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             ListBoxItem? listBoxItem = sender as ListBoxItem;
-            if (listBoxItem == null || listBoxItem.IsSelected) { return; }
-            listRec recx=listBox.SelectedItem as listRec;
+            if (listBoxItem == null) { return; }
+            listRec recx=listBoxItem.DataContext as listRec;
             if(recx==null) { return; }
             nSel = recx.rp;
         }
