@@ -542,7 +542,7 @@ namespace BloodTest
                     return;
                 }
 
-                // The existing records, the item list and the save are replaced only when
+                // The existing records and the item list are replaced, and saved, only when
                 // 検査データ2.txt exists and opens.
                 path = System.IO.Path.Combine( targetPath, "検査データ2.txt" );
                 if( System.IO.File.Exists( path ) ) {
