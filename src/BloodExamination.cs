@@ -101,7 +101,7 @@ namespace BloodTest {
 
         private static string DateText(DateTime d)
         {
-            // The current culture's separator, as window10___ looks the date up.
+            // The current culture's separator, as Window10 looks the date up.
             return d.ToString("yyyy/MM/dd");
         }
 

@@ -8,7 +8,7 @@ using System.Windows.Threading;
 namespace BloodTest
 {
     /// <summary>
-    /// Window20 項目編集.xaml の相互作用ロジック
+    /// Window20.xaml の相互作用ロジック
     /// </summary>
     public partial class Window20 : Window
     {

@@ -13,7 +13,7 @@ namespace BloodTest
 	// 入力ウィンドウ
 	//------------------------------------------
 	/// <summary>
-	/// window10_2 入力.xaml の相互作用ロジック
+	/// Window10_2.xaml の相互作用ロジック
 	/// </summary>
 	public partial class Window10_2 : Window
 	{
