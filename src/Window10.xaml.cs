@@ -119,8 +119,8 @@ namespace BloodTest {
             uint style = (uint)Win32Class.GetWindowLong(hwndSource, Win32Class.GWL_STYLE);
             // ANDing with the complement of each flag clears only that bit, which removes the
             // minimize and maximize buttons.
-            style &= (0xFFFFFFFF ^ (uint)Win32Class.WS_MINIMIZEBOX);
-            style &= (0xFFFFFFFF ^ (uint)Win32Class.WS_MAXIMIZEBOX);
+            style &= (0xFFFFFFFF ^ Win32Class.WS_MINIMIZEBOX);
+            style &= (0xFFFFFFFF ^ Win32Class.WS_MAXIMIZEBOX);
             Win32Class.SetWindowLong(hwndSource, Win32Class.GWL_STYLE, style);
 
             string winSet = mainWindow.profile.ReadString("記入", "ウィンドウ位置2", "");

@@ -45,7 +45,7 @@ public partial class Window30 : Window
 		uint value = (uint)Win32Class.GetWindowLong(handle, Win32Class.GWL_STYLE);
 		// Clears the WS_MINIMIZEBOX style bit before the saved placement and viewer settings are
 		// restored.
-		value &= ~0x00020000U;
+		value &= ~Win32Class.WS_MINIMIZEBOX;
 		Win32Class.SetWindowLong(handle, Win32Class.GWL_STYLE, value);
 		var p = mainWindow.profile.ReadString("印刷", "ウィンドウ位置", "");
 		Win32Class.SetWindowPlacement1(this, p);
