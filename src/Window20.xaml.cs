@@ -211,7 +211,7 @@ namespace BloodTest
 
                 string str;
                 int i;
-                for (int i1 = 0, loopTo = parent.be.ExamData.Count - 1; i1 <= loopTo; i1++)
+                for (int i1 = 0; i1 < parent.be.ExamData.Count; i1++)
                 {
                     str = parent.be.ExamData[i1].data[n];
                     parent.be.ExamData[i1].data[n] = parent.be.ExamData[i1].data[n - 1];
@@ -281,7 +281,7 @@ namespace BloodTest
 
                 string str;
                 int i;
-                for (int i1 = 0, loopTo = parent.be.ExamData.Count - 1; i1 <= loopTo; i1++)
+                for (int i1 = 0; i1 < parent.be.ExamData.Count; i1++)
                 {
                     str = parent.be.ExamData[i1].data[n];
                     parent.be.ExamData[i1].data[n] = parent.be.ExamData[i1].data[n + 1];
@@ -448,13 +448,13 @@ namespace BloodTest
                 // The item arrays are shifted by InsertItem, and the loop below shifts every
                 // stored result the same way, so each value stays under its own item.
                 parent.be.InsertItem(n, text1, text2, text3, text4, text5);
-                for (int i1 = 0, loopTo = parent.be.ExamData.Count - 1; i1 <= loopTo; i1++)
+                for (int i1 = 0; i1 < parent.be.ExamData.Count; i1++)
                 {
                     // Each result row has at least 210 slots, 0 through 209. Copying downward from
                     // 208 into 209 makes room at n without overwriting data not yet moved, and the
                     // value that was in slot 209 is dropped. The 210-item limit checked by the add
                     // buttons keeps this from losing a real item.
-                    for (int i2 = 208; i2 >= n; i2 += -1)
+                    for (int i2 = 208; i2 >= n; i2--)
                     {
                         parent.be.ExamData[i1].data[i2 + 1] = parent.be.ExamData[i1].data[i2];
                         parent.be.ExamData[i1].sub[i2 + 1] = parent.be.ExamData[i1].sub[i2];
@@ -519,9 +519,9 @@ namespace BloodTest
 
                 // Every stored result row is shifted left from n to close the gap left by Delitem.
                 // Slot 209 receives no new value and keeps the one it had.
-                for (int i1 = 0, loopTo = parent.be.ExamData.Count - 1; i1 <= loopTo; i1++)
+                for (int i1 = 0; i1 < parent.be.ExamData.Count; i1++)
                 {
-                    for (int i2 = n, loopTo1 = 209; i2 < loopTo1; i2++)
+                    for (int i2 = n; i2 < 209; i2++)
                     {
                         parent.be.ExamData[i1].data[i2] = parent.be.ExamData[i1].data[i2 + 1];
                         parent.be.ExamData[i1].sub[i2] = parent.be.ExamData[i1].sub[i2 + 1];
