@@ -10,13 +10,13 @@ namespace BloodTest {
 
     public partial class Window10 : Window
     {
+        public MainWindow mainWindow;
+        public List<Kensabi> lst1 = new List<Kensabi>();
+        public List<Book> lst2 = new List<Book>();
         /// <summary>
         /// Index into mainWindow.be.ExamData for the date shown in the grid, taken from Kensabi.rp.
         /// It is not a row position in listView, because that list may be shown in reverse order.
         /// </summary>
-        public MainWindow mainWindow;
-        public List<Kensabi> lst1 = new List<Kensabi>();
-        public List<Book> lst2 = new List<Book>();
         int DDSel;          // モードデーターインデックス
         /// <summary>
         /// Set when the grid is edited. While it is false, SaveData writes nothing.
